@@ -8,11 +8,9 @@ using UnityEngine;
 public class Program {
 	public static MainMenu menu;
 	public static HeliMovement heli;
-	public static Transform tilter;
 	public static Transform collective;
 	public static Transform shadow;
 	public static AudioSource sound;
-	public static Animator animator;
 
 	public static void Main() {
 		Screen.width = 1280;
@@ -59,8 +57,8 @@ public class Program {
 		string line = step + ": " + Application.loadedLevelName + " drew [" + string.Join(", ", GUI.drawn) + "]";
 		if (heli != null) {
 			line += string.Format(" craft {0} yaw {1:0.#} bank {2:0.#}, lever {3:0.##}, sound {4:0.##}/{5:0.##}, altitude {6:0.##}, shadow {7}",
-				heli.transform.localPosition, heli.transform.localEulerAngles.y, tilter.localEulerAngles.z, collective.localPosition.y,
-				sound.volume, sound.pitch, animator.GetFloat("altitude"), shadow.position);
+				heli.transform.localPosition, heli.transform.localEulerAngles.y, heli.copterTilter.localEulerAngles.z, collective.localPosition.y,
+				sound.volume, sound.pitch, heli.animator.GetFloat("altitude"), shadow.position);
 		}
 		Console.WriteLine(line);
 	}
@@ -98,8 +96,7 @@ public class Program {
 		placer.xPos = .5f;
 		placer.yPos = .5f;
 		Transform craft = Make("Hind", root, 0, 0, 0);
-		tilter = Make("HindTilter", craft, 0, 0, 0);
-		animator = Make("HindModel", tilter, 0, 0, 0).gameObject.AddComponent<Animator>();
+		Make("HindModel", Make("HindTilter", craft, 0, 0, 0), 0, 0, 0).gameObject.AddComponent<Animator>();
 		heli = craft.gameObject.AddComponent<HeliMovement>();
 		heli.cyclicTransform = cyclic;
 		heli.collectiveTransform = collective;

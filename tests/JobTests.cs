@@ -135,15 +135,15 @@ public class JobTests {
 		Assert.Equal(3.75f, Program.heli.cyclicRotatorTransform.localEulerAngles.z, 3);
 		Assert.True(Program.heli.transform.localEulerAngles.y > 5);
 		Assert.True(Program.heli.transform.localPosition.x < -4);
-		Assert.True(Program.tilter.localEulerAngles.z < -1);
-		Assert.Equal(1, Program.animator.GetFloat("altitude"));
+		Assert.True(Program.heli.copterTilter.localEulerAngles.z < -1);
+		Assert.Equal(1, Program.heli.animator.GetFloat("altitude"));
 
 		Program.Load("Freeflight");
 		Program.Play("Touch the stick", 1, Program.Touch(821, 150, TouchPhase.Began));
 		Program.Play("Push it", 2, Program.Touch(900, 75, TouchPhase.Moved));
 		Assert.Equal("(0, 0, 0)", Program.heli.transform.localPosition.ToString());
 		Assert.Equal(0, Program.heli.transform.localEulerAngles.y);
-		Assert.Equal(0, Program.tilter.localEulerAngles.z);
+		Assert.Equal(0, Program.heli.copterTilter.localEulerAngles.z);
 	}
 
 	[Fact]

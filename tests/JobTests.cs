@@ -139,6 +139,7 @@ public class JobTests {
 		Assert.Equal(1, Program.heli.animator.GetFloat("altitude"));
 
 		Program.Load("Freeflight");
+		Program.heli.transform.Find("HindTilter").localEulerAngles = new Vector3(-90, 0, 0);
 		Program.Play("Touch the stick", 1, Program.Touch(821, 150, TouchPhase.Began));
 		Program.Play("Push it", 2, Program.Touch(900, 75, TouchPhase.Moved));
 		Assert.Equal("(0, 0, 0)", Program.heli.transform.localPosition.ToString());

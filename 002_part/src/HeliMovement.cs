@@ -48,7 +48,7 @@ public class HeliMovement : MonoBehaviour {
 		cyclicRotatorTransform = cyclicTransform.GetChild(0);
 		
 		copterTilter = transform.Find("HindTilter").transform;
-		copterBaseRotation = copterTilter.localEulerAngles.x;
+		copterBaseRotation = copterTilter.localEulerAngles.z;
 		
 		collectiveStartPos = collectiveTransform.localPosition.y;
 		

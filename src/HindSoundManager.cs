@@ -5,19 +5,19 @@ public class HindSoundManager : MonoBehaviour{
 	public AudioSource audioSource;
 	public Transform hindTransform;
 	
-	private float tempTime = 0;
+	private float lerpStartTime = 0;
 	public float volumeNoOfSeconds;
 	public float pitchNoOfSeconds;
 	
 	private bool lerpStarted = false;
 	private bool hindLanded = true;
-	private float min1;
-	private float max1;
-	private float min2;
-	private float max2;
+	private float startVolume;
+	private float targetVolume;
+	private float startPitch;
+	private float targetPitch;
 	
 	public void StartVolumeChange(){
-		tempTime = Time.time;
+		lerpStartTime = Time.time;
 		lerpStarted = true;
 	}
 	
@@ -28,25 +28,25 @@ public class HindSoundManager : MonoBehaviour{
 		if(hindTransform.localPosition.y < 0.01f && hindLanded == false){
 			// Fading starts from the current volume and pitch, so a takeoff during a landing fade
 			// continues smoothly.
-			min1 = audioSource.volume;
-			min2 = audioSource.pitch;
-			max1 = 0;
-			max2 = .25f;
+			startVolume = audioSource.volume;
+			startPitch = audioSource.pitch;
+			targetVolume = 0;
+			targetPitch = .25f;
 			StartVolumeChange();
 		}
 		else if(hindTransform.localPosition.y > 0.01f && hindLanded == true){
-			min1 = audioSource.volume;
-			min2 = audioSource.pitch;
-			max1 = 1;
-			max2 = 1;
+			startVolume = audioSource.volume;
+			startPitch = audioSource.pitch;
+			targetVolume = 1;
+			targetPitch = 1;
 			StartVolumeChange();
 		}
 		
 		if(lerpStarted == true){
 			// Lerp clamps t to 0..1, so values hold at the target after the duration; zero seconds
 			// jumps straight there.
-			audioSource.volume = Mathf.Lerp(min1, max1,(Time.time - tempTime) / volumeNoOfSeconds);
-			audioSource.pitch = Mathf.Lerp(min2, max2,(Time.time - tempTime) / pitchNoOfSeconds);
+			audioSource.volume = Mathf.Lerp(startVolume, targetVolume,(Time.time - lerpStartTime) / volumeNoOfSeconds);
+			audioSource.pitch = Mathf.Lerp(startPitch, targetPitch,(Time.time - lerpStartTime) / pitchNoOfSeconds);
 		}
 		
 		// Exactly 0.01 counts as airborne here but triggers neither transition above.

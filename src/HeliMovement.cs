@@ -128,13 +128,13 @@ public class HeliMovement : MonoBehaviour {
 			collectiveTransform.localPosition = new Vector3(collectiveTransform.localPosition.x, collectiveStartPos, collectiveTransform.localPosition.z);
         }
 		
-		float moveForward = collectiveTransform.localPosition.y - collectiveStartPos;
+		float lift = collectiveTransform.localPosition.y - collectiveStartPos;
 		
 		// Vertical motion is skipped when the lever rests at its start height, and also when the
 		// craft is at or below zero local height and the lever asks to descend, so the model never
 		// sinks under the ground.
-		if(!(((transform.localPosition.y <= 0) && (moveForward < 0)) || collectiveTransform.localPosition.y == collectiveStartPos)) {
-			transform.Translate(0, (moveForward*liftModifier)*Time.deltaTime, 0);
+		if(!(((transform.localPosition.y <= 0) && (lift < 0)) || collectiveTransform.localPosition.y == collectiveStartPos)) {
+			transform.Translate(0, (lift*liftModifier)*Time.deltaTime, 0);
 		}
 		
 		if(movingCyclic) {

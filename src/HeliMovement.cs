@@ -61,16 +61,16 @@ public class HeliMovement : MonoBehaviour {
 	public void Update () {
 		
 		// Collective transform limits
-		Ray colliderZero = Camera.main.ViewportPointToRay(new Vector3(0, 0.9f, 0));
-		RaycastHit outHitZero = new RaycastHit();
-		if(Physics.Raycast(colliderZero, out outHitZero)){
-			collectiveHeightMax = Camera.main.transform.InverseTransformPoint(outHitZero.point).y;
+		Ray collectiveMaxRay = Camera.main.ViewportPointToRay(new Vector3(0, 0.9f, 0));
+		RaycastHit collectiveMaxHit = new RaycastHit();
+		if(Physics.Raycast(collectiveMaxRay, out collectiveMaxHit)){
+			collectiveHeightMax = Camera.main.transform.InverseTransformPoint(collectiveMaxHit.point).y;
 		}
 		
-		Ray colliderZero2 = Camera.main.ViewportPointToRay(new Vector3(0, 0.1f, 0));
-		RaycastHit outHitZero2 = new RaycastHit();
-		if(Physics.Raycast(colliderZero2, out outHitZero2)){
-			collectiveHeightMin = Camera.main.transform.InverseTransformPoint(outHitZero2.point).y;
+		Ray collectiveMinRay = Camera.main.ViewportPointToRay(new Vector3(0, 0.1f, 0));
+		RaycastHit collectiveMinHit = new RaycastHit();
+		if(Physics.Raycast(collectiveMinRay, out collectiveMinHit)){
+			collectiveHeightMin = Camera.main.transform.InverseTransformPoint(collectiveMinHit.point).y;
 		}
 
 		//Check for input
